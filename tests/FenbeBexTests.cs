@@ -166,6 +166,6 @@ public class FenbeBexTests
 	{
 		FenbeBex indicator = new FenbeBex { SwingSize = 2, pUpTrendLightningColorSerialize = "#FF0000FF" };
 
-		Assert.Equal(Brushes.Blue, Run(indicator, Falling).DrawObjects["LiquidLine10"].Brush);
+		Assert.Equal(Brushes.Blue, Drawn(Run(indicator, Falling), "LiquidLine10").Brush);
 	}
 }
