@@ -254,17 +254,17 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN
 									// The tag stored here must equal the tag of the Draw.Line
 									// below. The extension loop redraws by this tag, and a
 									// different tag would leave a second, stale line. The start
-									// time is Time[nSwingSize] because Swing confirms a pivot
-									// nSwingSize bars after it forms.
-									StopLossData sData		= new StopLossData(Time[nSwingSize], dSwingHigh, false, false, "LiquidLine"+CurrentBar.ToString(), bStopLossCounted1);
+									// time is Time[nSwingSize + 1] because Swing confirms a pivot
+									// nSwingSize bars after it forms, and it is taken a bar later.
+									StopLossData sData		= new StopLossData(Time[nSwingSize + 1], dSwingHigh, false, false, "LiquidLine"+CurrentBar.ToString(), bStopLossCounted1);
 									lStopLossList.Add(sData);
 									
-									Draw.Line(this, "LiquidLine"+CurrentBar.ToString(), false, Time[0], dSwingHigh, Time[nSwingSize], dSwingHigh, pUpTrendLightningColor, DashStyleHelper.Solid, nLineWidth);
+									Draw.Line(this, "LiquidLine"+CurrentBar.ToString(), false, Time[0], dSwingHigh, Time[nSwingSize + 1], dSwingHigh, pUpTrendLightningColor, DashStyleHelper.Solid, nLineWidth);
 									// The number is placed at the current bar, not at the pivot,
 									// and is never moved by the extension loop.
 									if (bDisplayStopCount)
 										Draw.Text(this, "LiquidText"+CurrentBar.ToString(), bStopLossCounted1.ToString(), 0, dSwingHigh, pUpTrendLightningColor);
-									Draw.Dot(this, "LiquidDot"+CurrentBar.ToString(), false, Time[nSwingSize], dSwingHigh, pUpTrendLightningColor);
+									Draw.Dot(this, "LiquidDot"+CurrentBar.ToString(), false, Time[nSwingSize + 1], dSwingHigh, pUpTrendLightningColor);
 								}
 								#endregion
 
@@ -283,7 +283,7 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN
 									bHighUp					= false;
 								dHigh1						= dHigh0;
 								n12RangeStartBar			= n2SwingCurrentBar;
-								// The pivot bar lies nSwingSize bars back, so the plot is
+								// The pivot bar lies nSwingSize+1 bars back, so the plot is
 								// back-filled across the nSwingSize+2 bars from the pivot to the
 								// current bar.
 								for (int i = 0; i <= nSwingSize + 1; i++)
@@ -498,13 +498,13 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN
 									// A low level is stored with TrendUp true, so the extension
 									// loop tests it against Low[0] and draws it in the long
 									// colour.
-									StopLossData sData		= new StopLossData(Time[nSwingSize], dSwingLow, true, false, "LiquidLine"+CurrentBar.ToString(), bStopLossCounted2);
+									StopLossData sData		= new StopLossData(Time[nSwingSize + 1], dSwingLow, true, false, "LiquidLine"+CurrentBar.ToString(), bStopLossCounted2);
 									lStopLossList.Add(sData);
 
-									Draw.Line(this, "LiquidLine"+CurrentBar.ToString(), false, Time[0], dSwingLow, Time[nSwingSize], dSwingLow, eLongBrushColor, DashStyleHelper.Solid, nLineWidth);
+									Draw.Line(this, "LiquidLine"+CurrentBar.ToString(), false, Time[0], dSwingLow, Time[nSwingSize + 1], dSwingLow, eLongBrushColor, DashStyleHelper.Solid, nLineWidth);
 									if (bDisplayStopCount)
 										Draw.Text(this, "LiquidText"+CurrentBar.ToString(), bStopLossCounted2.ToString(), 0, dSwingLow, eLongBrushColor);
-									Draw.Dot(this, "LiquidDot"+CurrentBar.ToString(), false, Time[nSwingSize], dSwingLow, eLongBrushColor);
+									Draw.Dot(this, "LiquidDot"+CurrentBar.ToString(), false, Time[nSwingSize + 1], dSwingLow, eLongBrushColor);
 								}
 								#endregion
 

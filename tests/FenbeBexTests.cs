@@ -59,8 +59,8 @@ public class FenbeBexTests
 		FenbeBex indicator = Run(new FenbeBex { SwingSize = 2, DisplayStopCount = true }, Falling);
 
 		Assert.Equal(new[] { "LiquidLine10" }, Tags(indicator, "LiquidLine"));
-		Assert.Equal(new DrawingTool("Line", "LiquidLine10", Time(11), 17, Time(8), 17, null, Brushes.Red), Drawn(indicator, "LiquidLine10"));
-		Assert.Equal((Time(8), 17.0), (Drawn(indicator, "LiquidDot10").StartTime, Drawn(indicator, "LiquidDot10").StartY));
+		Assert.Equal(new DrawingTool("Line", "LiquidLine10", Time(11), 17, Time(7), 17, null, Brushes.Red), Drawn(indicator, "LiquidLine10"));
+		Assert.Equal((Time(7), 17.0), (Drawn(indicator, "LiquidDot10").StartTime, Drawn(indicator, "LiquidDot10").StartY));
 		Assert.Equal("1", Drawn(indicator, "LiquidText10").Text);
 	}
 
@@ -81,7 +81,7 @@ public class FenbeBexTests
 			20, 19, 18, 16, 15, 17, 14, 14, 14, 15, 13, 13, 13, 14, 12, 12, 12, 11, 10, 11, 12, 13, 12, 11, 9.5, 11, 12, 13);
 
 		Assert.Equal(new[] { "1", "2", "3", "1", "1", "1" }, new[] { 8, 12, 16, 21, 24, 27 }.Select(bar => Drawn(indicator, "LiquidText" + bar).Text));
-		Assert.Equal((9.0, Brushes.Green), (Drawn(indicator, "LiquidLine21").StartY, Drawn(indicator, "LiquidLine21").Brush));
+		Assert.Equal((9.0, Time(18), Brushes.Green), (Drawn(indicator, "LiquidLine21").StartY, Drawn(indicator, "LiquidLine21").EndTime, Drawn(indicator, "LiquidLine21").Brush));
 	}
 
 	[Fact]
