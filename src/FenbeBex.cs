@@ -597,8 +597,8 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN
 										dSwingLastLowAnchor		= dSwingLowCurrentAnchor;
 										dSwingLowCurrentAnchorTime	= Time[nSwingSize + 1];
 										nSwingLowCount++;
-										dY2S					= dSwingHighCurrentAnchor;
-										dy1S					= dSwingLowCurrentAnchor;
+										dY2S					= dSwingLowCurrentAnchor;
+										dy1S					= dSwingLowestAnchor;
 										dx2S					= dSwingLowCurrentAnchorTime.ToOADate();
 										dX1S					= dSwingLowestLowTime.ToOADate();
 										dMSlopeS					= (dY2S-dy1S)/(dx2S-dX1S);
