@@ -61,8 +61,8 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN
 		/// These count consecutive stop levels per side. Each one resets when the other side adds a
 		/// level.
 		/// </summary>
-		private int						bStopLossCounted1;
-		private int						bStopLossCounted2;
+		private int						nHighStopLossCount;
+		private int						nLowStopLossCount;
 
 		private double					dMSlope;
 		private double					dY2;
@@ -246,22 +246,22 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN
 									// highs below the average are numbered 1, 2, 3. A following
 									// low above the average is numbered 1, and the next high
 									// starts again at 1.
-									bStopLossCounted1++;
-									bStopLossCounted2 = 0;
+									nHighStopLossCount++;
+									nLowStopLossCount = 0;
 									
 									// The tag stored here must equal the tag of the Draw.Line
 									// below. The extension loop redraws by this tag, and a
 									// different tag would leave a second, stale line. The start
 									// time is Time[nSwingSize + 1] because Swing confirms a pivot
 									// nSwingSize bars after it forms, and it is taken a bar later.
-									StopLossData sData		= new StopLossData(Time[nSwingSize + 1], dSwingHigh, false, false, "LiquidLine"+CurrentBar.ToString(), bStopLossCounted1);
+									StopLossData sData		= new StopLossData(Time[nSwingSize + 1], dSwingHigh, false, false, "LiquidLine"+CurrentBar.ToString(), nHighStopLossCount);
 									lStopLossList.Add(sData);
 									
 									Draw.Line(this, "LiquidLine"+CurrentBar.ToString(), false, Time[0], dSwingHigh, Time[nSwingSize + 1], dSwingHigh, pUpTrendLightningColor, DashStyleHelper.Solid, nLineWidth);
 									// The number is placed at the current bar, not at the pivot,
 									// and is never moved by the extension loop.
 									if (bDisplayStopCount)
-										Draw.Text(this, "LiquidText"+CurrentBar.ToString(), bStopLossCounted1.ToString(), 0, dSwingHigh, pUpTrendLightningColor);
+										Draw.Text(this, "LiquidText"+CurrentBar.ToString(), nHighStopLossCount.ToString(), 0, dSwingHigh, pUpTrendLightningColor);
 									Draw.Dot(this, "LiquidDot"+CurrentBar.ToString(), false, Time[nSwingSize + 1], dSwingHigh, pUpTrendLightningColor);
 								}
 								#endregion
@@ -490,18 +490,18 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN
 									// This is the counterpart of the high counter. Each low above
 									// the average advances this count and restarts the high
 									// numbering.
-									bStopLossCounted2++;
-									bStopLossCounted1 = 0;
+									nLowStopLossCount++;
+									nHighStopLossCount = 0;
 									
 									// A low level is stored with TrendUp true, so the extension
 									// loop tests it against Low[0] and draws it in the long
 									// colour.
-									StopLossData sData		= new StopLossData(Time[nSwingSize + 1], dSwingLow, true, false, "LiquidLine"+CurrentBar.ToString(), bStopLossCounted2);
+									StopLossData sData		= new StopLossData(Time[nSwingSize + 1], dSwingLow, true, false, "LiquidLine"+CurrentBar.ToString(), nLowStopLossCount);
 									lStopLossList.Add(sData);
 
 									Draw.Line(this, "LiquidLine"+CurrentBar.ToString(), false, Time[0], dSwingLow, Time[nSwingSize + 1], dSwingLow, eLongBrushColor, DashStyleHelper.Solid, nLineWidth);
 									if (bDisplayStopCount)
-										Draw.Text(this, "LiquidText"+CurrentBar.ToString(), bStopLossCounted2.ToString(), 0, dSwingLow, eLongBrushColor);
+										Draw.Text(this, "LiquidText"+CurrentBar.ToString(), nLowStopLossCount.ToString(), 0, dSwingLow, eLongBrushColor);
 									Draw.Dot(this, "LiquidDot"+CurrentBar.ToString(), false, Time[nSwingSize + 1], dSwingLow, eLongBrushColor);
 								}
 								#endregion
