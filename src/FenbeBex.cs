@@ -66,14 +66,14 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN
 
 		private double					dMSlope;
 		private double					dY2;
-		private double					dy1;
-		private double					dx2;
+		private double					dY1;
+		private double					dX2;
 		private double					dX1;
 
 		private double					dMSlopeS;
 		private double					dY2S;
-		private double					dy1S;
-		private double					dx2S;
+		private double					dY1S;
+		private double					dX2S;
 		private double					dX1S;
 
 		private bool					bBuySignal;
@@ -220,8 +220,8 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN
 					// The projected trend value is y = m·(t − x1) + y1, with time in OLE
 					// Automation days. For example, m = −2.5, x1 = day 0 and y1 = 110 give 105 on
 					// day 2.
-					dY2										= dMSlope * (Time[0].ToOADate()-dX1) + dy1;
-					dY2S									= dMSlopeS * (Time[0].ToOADate()-dX1S) + dy1S;
+					dY2										= dMSlope * (Time[0].ToOADate()-dX1) + dY1;
+					dY2S									= dMSlopeS * (Time[0].ToOADate()-dX1S) + dY1S;
 					
 					#region Swings
 					if (BarsInProgress == 0)
@@ -400,13 +400,13 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN
 										dSwingCurrentAnchorTime	= Time[nSwingSize + 1];
 										nSwingHighCount++;
 										dY2					= dSwingHighCurrentAnchor;
-										dy1					= dSwingHighestAnchor;
-										dx2					= dSwingCurrentAnchorTime.ToOADate();
+										dY1					= dSwingHighestAnchor;
+										dX2					= dSwingCurrentAnchorTime.ToOADate();
 										dX1					= dSwingHighestHighTime.ToOADate();
 										// The slope is a price change per day between the highest
 										// anchor and the current lower anchor. For example, a drop
 										// from 110 to 105 over 2 days gives −2.5.
-										dMSlope					= (dY2-dy1)/(dx2-dX1);
+										dMSlope					= (dY2-dY1)/(dX2-dX1);
 									}
 									else if (dSwingHighCurrentAnchor > dSwingLastHighAnchor)
 									{
@@ -596,10 +596,10 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN
 										dSwingLowCurrentAnchorTime	= Time[nSwingSize + 1];
 										nSwingLowCount++;
 										dY2S					= dSwingLowCurrentAnchor;
-										dy1S					= dSwingLowestAnchor;
-										dx2S					= dSwingLowCurrentAnchorTime.ToOADate();
+										dY1S					= dSwingLowestAnchor;
+										dX2S					= dSwingLowCurrentAnchorTime.ToOADate();
 										dX1S					= dSwingLowestLowTime.ToOADate();
-										dMSlopeS					= (dY2S-dy1S)/(dx2S-dX1S);
+										dMSlopeS					= (dY2S-dY1S)/(dX2S-dX1S);
 
 									}
 									else if (dSwingLowCurrentAnchor < dSwingLastLowAnchor)
