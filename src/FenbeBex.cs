@@ -84,9 +84,9 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN
 		private DashStyleHelper			eSwingLowLineStyle;
 		private double					dSwingLow;
 		private bool					bSwingLowFound;
-		private int						n2SwingCurrentBar;
-		private int						n12RangeStartBar;
-		private int						n12RangeStartBarLow;
+		private int						nSwingCurrentBar;
+		private int						nRangeStartBar;
+		private int						nRangeStartBarLow;
 		private int						nLightning2Count;
 		private DateTime				tLightningTime;
 		private double					dLastLightningYCoord;
@@ -280,7 +280,7 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN
 								else
 									bHighUp					= false;
 								dHigh1						= dHigh0;
-								n12RangeStartBar			= n2SwingCurrentBar;
+								nRangeStartBar				= nSwingCurrentBar;
 								// The pivot bar lies nSwingSize+1 bars back, so the plot is
 								// back-filled across the nSwingSize+2 bars from the pivot to the
 								// current bar.
@@ -432,7 +432,7 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN
 								// This keeps the plot flat at the current swing price for iAgo+1
 								// bars back. A zero or negative iAgo writes only the current bar,
 								// or nothing at all.
-								int iAgo = n2SwingCurrentBar - n12RangeStartBar;
+								int iAgo = nSwingCurrentBar - nRangeStartBar;
 								for (int i = 0; i <= iAgo; i++)
 								{
 									SwingHigh[i]				= dSwingHigh;
@@ -469,7 +469,7 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN
 								else
 									bLowUp					= false;
 								dLow1						= dLow0;
-								n12RangeStartBarLow			= n2SwingCurrentBar;
+								nRangeStartBarLow			= nSwingCurrentBar;
 								for (int i = 0; i <= nSwingSize + 1; i++)
 								{
 									SwingLow[i]				= dSwingLow;
@@ -624,7 +624,7 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN
 							}
 							if (bSwingLowFound)
 							{
-								int iLowAgo = n2SwingCurrentBar - n12RangeStartBarLow;
+								int iLowAgo = nSwingCurrentBar - nRangeStartBarLow;
 								for (int i = 0; i <= iLowAgo; i++)
 								{
 									SwingLow[i]				= dSwingLow;
