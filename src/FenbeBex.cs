@@ -40,7 +40,7 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN
 		private int						nMaxZigZagLines			= 100;
 		private int						nSwingSize				= 8;
 		private Brush 					eLongBrushColor			= Brushes.Green;
-		private Brush 					pUpTrendLightningColor	= Brushes.Red;
+		private Brush 					eShortBrushColor		= Brushes.Red;
 		private int						nLineWidth				= 1;
 		private bool					bShowPrice				= true;
 		private int						nTicksBack				= 4;
@@ -257,12 +257,12 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN
 									StopLossData sData		= new StopLossData(Time[nSwingSize + 1], dSwingHigh, false, false, "LiquidLine"+CurrentBar.ToString(), nHighStopLossCount);
 									lStopLossList.Add(sData);
 									
-									Draw.Line(this, "LiquidLine"+CurrentBar.ToString(), false, Time[0], dSwingHigh, Time[nSwingSize + 1], dSwingHigh, pUpTrendLightningColor, DashStyleHelper.Solid, nLineWidth);
+									Draw.Line(this, "LiquidLine"+CurrentBar.ToString(), false, Time[0], dSwingHigh, Time[nSwingSize + 1], dSwingHigh, eShortBrushColor, DashStyleHelper.Solid, nLineWidth);
 									// The number is placed at the current bar, not at the pivot,
 									// and is never moved by the extension loop.
 									if (bDisplayStopCount)
-										Draw.Text(this, "LiquidText"+CurrentBar.ToString(), nHighStopLossCount.ToString(), 0, dSwingHigh, pUpTrendLightningColor);
-									Draw.Dot(this, "LiquidDot"+CurrentBar.ToString(), false, Time[nSwingSize + 1], dSwingHigh, pUpTrendLightningColor);
+										Draw.Text(this, "LiquidText"+CurrentBar.ToString(), nHighStopLossCount.ToString(), 0, dSwingHigh, eShortBrushColor);
+									Draw.Dot(this, "LiquidDot"+CurrentBar.ToString(), false, Time[nSwingSize + 1], dSwingHigh, eShortBrushColor);
 								}
 								#endregion
 
@@ -328,7 +328,7 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN
 											Draw.Line(this, "Line" + nLightning2Count, false, x1, y1, x2, y2, eLongBrushColor, DashStyleHelper.Solid, nLineWidth);
 										else
 										{
-											Draw.Line(this, "Line" + nLightning2Count, false, x1, y1, x2, y2, pUpTrendLightningColor, DashStyleHelper.Solid, nLineWidth);
+											Draw.Line(this, "Line" + nLightning2Count, false, x1, y1, x2, y2, eShortBrushColor, DashStyleHelper.Solid, nLineWidth);
 											nUpCount			= 0;
 											nDownCount++;
 										}
@@ -354,7 +354,7 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN
 											if (bHighUp)
 												Draw.Line(this, "Line" + nLightning2Count, false, x1, y1, x2, y2, eLongBrushColor, DashStyleHelper.Solid, nLineWidth);
 											else
-												Draw.Line(this, "Line" + nLightning2Count, false, x1, y1, x2, y2, pUpTrendLightningColor, DashStyleHelper.Solid, nLineWidth);
+												Draw.Line(this, "Line" + nLightning2Count, false, x1, y1, x2, y2, eShortBrushColor, DashStyleHelper.Solid, nLineWidth);
 											if (!bHighUp && !bLowUp)
 											{
 												if (nLineCount == 0)
@@ -535,7 +535,7 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN
 										}
 										else
 										{
-											Draw.Line(this, "Line" + nLightning2Count, false, x1, y1, x2, y2, pUpTrendLightningColor, DashStyleHelper.Solid, nLineWidth);
+											Draw.Line(this, "Line" + nLightning2Count, false, x1, y1, x2, y2, eShortBrushColor, DashStyleHelper.Solid, nLineWidth);
 											nUpCount++;
 										}
 										if (bHighUp && bLowUp)
@@ -564,7 +564,7 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN
 											if (bLowUp)
 												Draw.Line(this, "Line" + nLightning2Count, false, x1, y1, x2, y2, eLongBrushColor, DashStyleHelper.Solid, nLineWidth);
 											else
-												Draw.Line(this, "Line" + nLightning2Count, false, x1, y1, x2, y2, pUpTrendLightningColor, DashStyleHelper.Solid, nLineWidth);
+												Draw.Line(this, "Line" + nLightning2Count, false, x1, y1, x2, y2, eShortBrushColor, DashStyleHelper.Solid, nLineWidth);
 											nLightning2Count++;
 											dLastLightningYCoord	= dSwingLow;
 											tLightningTime			= Time[0];
@@ -665,7 +665,7 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN
 								// trades strictly above it.
 								if (High[0] > lStopLossList[i2].SwingPrice)
 									lStopLossList[i2].SwingHit = true;
-								Draw.Line(this, lStopLossList[i2].TagName, false, Time[0], lStopLossList[i2].SwingPrice, lStopLossList[i2].SwingStartTime, lStopLossList[i2].SwingPrice, pUpTrendLightningColor, DashStyleHelper.Solid, nLineWidth);
+								Draw.Line(this, lStopLossList[i2].TagName, false, Time[0], lStopLossList[i2].SwingPrice, lStopLossList[i2].SwingStartTime, lStopLossList[i2].SwingPrice, eShortBrushColor, DashStyleHelper.Solid, nLineWidth);
 							}
 						}
 					}
@@ -803,14 +803,14 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN
 		[Display(ResourceType = typeof(Custom.Resource), Name = "Down Trend Line Color", GroupName = "TrendLine", Order = 2)]
 		public Brush UpTrendLightningColor
 		{
-			get { return pUpTrendLightningColor; }
-			set { pUpTrendLightningColor = value; }
+			get { return eShortBrushColor; }
+			set { eShortBrushColor = value; }
 		}
 		[Browsable(false)]
 		public string pUpTrendLightningColorSerialize
 		{
-			get { return Serialize.BrushToString(pUpTrendLightningColor); }
-			set { pUpTrendLightningColor = Serialize.StringToBrush(value); }
+			get { return Serialize.BrushToString(eShortBrushColor); }
+			set { eShortBrushColor = Serialize.StringToBrush(value); }
 		}
 
 		[Display(ResourceType = typeof(Custom.Resource), Name = "Line Width", GroupName = "TrendLine", Order = 3)]
