@@ -254,8 +254,7 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN
 									// different tag would leave a second, stale line. The start
 									// time is Time[nSwingSize + 1] because Swing confirms a pivot
 									// nSwingSize bars after it forms, and it is taken a bar later.
-									StopLossData sData		= new StopLossData(Time[nSwingSize + 1], dSwingHigh, false, false, "LiquidLine"+CurrentBar.ToString(), nHighStopLossCount);
-									lStopLossList.Add(sData);
+									lStopLossList.Add(new StopLossData(Time[nSwingSize + 1], dSwingHigh, false, false, "LiquidLine"+CurrentBar.ToString(), nHighStopLossCount));
 									
 									Draw.Line(this, "LiquidLine"+CurrentBar.ToString(), false, Time[0], dSwingHigh, Time[nSwingSize + 1], dSwingHigh, eShortBrushColor, DashStyleHelper.Solid, nLineWidth);
 									// The number is placed at the current bar, not at the pivot,
@@ -496,8 +495,7 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN
 									// A low level is stored with TrendUp true, so the extension
 									// loop tests it against Low[0] and draws it in the long
 									// colour.
-									StopLossData sData		= new StopLossData(Time[nSwingSize + 1], dSwingLow, true, false, "LiquidLine"+CurrentBar.ToString(), nLowStopLossCount);
-									lStopLossList.Add(sData);
+									lStopLossList.Add(new StopLossData(Time[nSwingSize + 1], dSwingLow, true, false, "LiquidLine"+CurrentBar.ToString(), nLowStopLossCount));
 
 									Draw.Line(this, "LiquidLine"+CurrentBar.ToString(), false, Time[0], dSwingLow, Time[nSwingSize + 1], dSwingLow, eLongBrushColor, DashStyleHelper.Solid, nLineWidth);
 									if (bDisplayStopCount)
@@ -645,8 +643,7 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN
 					// On the bar where a level is hit, it is drawn one last time and then frozen,
 					// because hit levels are skipped from then on. Entries are never removed, so
 					// the list grows with every level.
-					int i2 = 0;
-					for (i2 = 0; i2 < lStopLossList.Count; i2++)
+					for (int i2 = 0; i2 < lStopLossList.Count; i2++)
 					{
 						if (!lStopLossList[i2].SwingHit)
 						{
